@@ -36,9 +36,11 @@ namespace ZalroZa.SensorManager.ViewModel
             // activeSensor have a target before LoadSensorCommand runs.
             this.ActiveSensor = this.barcodeSensor;
 
-            // Any acquired reading clears IsActivated, so the scanner shows as inactive after each
-            // scan.
+            // Any reading a sensor acquires clears IsActivated, so the sensor shows as inactive
+            // after each scan, and is then uploaded.
             this.barcodeSensor.DataAcquired += (s, e) => this.Sensor_DataAcquired(e);
+            this.locationSensor.DataAcquired += (s, e) => this.Sensor_DataAcquired(e);
+            this.flirSensor.DataAcquired += (s, e) => this.Sensor_DataAcquired(e);
 
             // Fire-and-forget: the constructor returns at once and the version check runs in the
             // background.
@@ -48,6 +50,7 @@ namespace ZalroZa.SensorManager.ViewModel
         private async void Sensor_DataAcquired(SensorEventArgs e)
         {
             this.IsActivated = false;
+            await this.uploadService.AddReading(new Reading { Value = e.Data, Type = e.Type, SubType = e.SubType, Image = e.Image, Created = DateTime.UtcNow });
         }
 
         public string SensorTitle
@@ -246,6 +249,8 @@ namespace ZalroZa.SensorManager.ViewModel
         #endregion Commands
 
         ISensor barcodeSensor = new Sensors.HedcBarcodeScanner();
+        ISensor locationSensor = new Sensors.WindowsLocation();
+        ISensor flirSensor = new Sensors.FlirLeptonCamera();
 
         public void CloseSensors()
         {
@@ -254,7 +259,7 @@ namespace ZalroZa.SensorManager.ViewModel
 
         public void ShowSensor(string sensor)
         {
-            // Only "Barcode" changes the active sensor; other names, known or not, just update
+            // "Barcode", "Location" and "Flir" change the active sensor; other names just update
             // SensorTitle.
             switch (sensor)
             {
@@ -262,8 +267,10 @@ namespace ZalroZa.SensorManager.ViewModel
                     this.ActiveSensor = this.barcodeSensor;
                     break;
                 case "Location":
+                    this.ActiveSensor = this.locationSensor;
                     break;
                 case "Flir":
+                    this.ActiveSensor = this.flirSensor;
                     break;
                 default:
                     break;
