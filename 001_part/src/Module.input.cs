@@ -103,7 +103,7 @@ internal partial class Module1
     internal static unsafe bool drd(CDcb* b)
     {
         if (*(int*)((byte*)b + DcbNotifyWindowOffset) != 0)
-            PostMessageW((HWND__*)*(int*)((byte*)b + DcbNotifyWindowOffset), 32879U, 0U, frf((ATL.fg*)((byte*)b + DcbNameOffset)));
+            PostMessageW((HWND__*)*(int*)((byte*)b + DcbNotifyWindowOffset), 32879U, 0U, (int)frf((ATL.fg*)((byte*)b + DcbNameOffset)));
         return true;
     }
 

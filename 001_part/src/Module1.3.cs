@@ -779,15 +779,15 @@ internal unsafe partial class Module1
         uint num2;
         uint num3;
         uint num4;
-        uint num5 = (uint)drm(*(int*)((byte*)b + 2128));
+        uint num5 = (uint)drm((CDcb*)*(int*)((byte*)b + 2128));
         dnd((CComboBox*)((byte*)b + 848), num5);
-        num4 = drk(*(int*)((byte*)b + 2128));
+        num4 = drk((CDcb*)*(int*)((byte*)b + 2128));
         dne((CComboBox*)((byte*)b + 592), num4);
-        num3 = drl(*(int*)((byte*)b + 2128));
+        num3 = drl((CDcb*)*(int*)((byte*)b + 2128));
         dnf((CComboBox*)((byte*)b + 720), num3);
-        num2 = drj(*(int*)((byte*)b + 2128));
+        num2 = drj((CDcb*)*(int*)((byte*)b + 2128));
         dng((CComboBox*)((byte*)b + 464), num2);
-        num = (uint)dql(*(int*)((byte*)b + 2128));
+        num = (uint)dql((CDcb*)*(int*)((byte*)b + 2128));
         dnh((CComboBox*)((byte*)b + 336), num);
         return 1;
     }
@@ -798,7 +798,7 @@ internal unsafe partial class Module1
     /// </summary>
     public static void dnr(CCommParmDlg2* pDX)
     {
-        bool enable = dra(*(int*)((byte*)pDX + 2128));
+        bool enable = dra((CDcb*)*(int*)((byte*)pDX + 2128));
         fsb((CWnd*)((byte*)pDX + 848), enable ? 1 : 0);
         fsb((CWnd*)((byte*)pDX + 592), enable ? 1 : 0);
         fsb((CWnd*)((byte*)pDX + 720), enable ? 1 : 0);
@@ -822,14 +822,14 @@ internal unsafe partial class Module1
     public static void dnt(CCommParmDlg2* b)
     {
         frc((CWnd*)((byte*)b), 1);
-        drh(*(int*)((byte*)b + 2128));
+        drh((CDcb*)*(int*)((byte*)b + 2128));
         frc((CWnd*)((byte*)b), 0);
     }
 
     public static void dnu(CCommParmDlg2* b)
     {
         frc((CWnd*)((byte*)b), 1);
-        dri(*(int*)((byte*)b + 2128));
+        dri((CDcb*)*(int*)((byte*)b + 2128));
         frc((CWnd*)((byte*)b), 0);
     }
 
@@ -839,8 +839,8 @@ internal unsafe partial class Module1
     public static void dnv(CCommParmDlg2* b)
     {
         frc((CWnd*)((byte*)b), 1);
-        drm(*(int*)((byte*)b + 2128), 9600);
-        drh(*(int*)((byte*)b + 2128));
+        drm((CDcb*)*(int*)((byte*)b + 2128), 9600);
+        drh((CDcb*)*(int*)((byte*)b + 2128));
         frc((CWnd*)((byte*)b), 0);
     }
 
@@ -850,24 +850,24 @@ internal unsafe partial class Module1
     public static void dnw(CCommParmDlg2* b)
     {
         frc((CWnd*)((byte*)b), 1);
-        drm(*(int*)((byte*)b + 2128), 9600);
-        dri(*(int*)((byte*)b + 2128));
+        drm((CDcb*)*(int*)((byte*)b + 2128), 9600);
+        dri((CDcb*)*(int*)((byte*)b + 2128));
         frc((CWnd*)((byte*)b), 0);
     }
 
     public static void dnx(CCommParmDlg2* b)
     {
         frc((CWnd*)((byte*)b), 1);
-        drm(*(int*)((byte*)b + 2128), 38400);
-        dri(*(int*)((byte*)b + 2128));
+        drm((CDcb*)*(int*)((byte*)b + 2128), 38400);
+        dri((CDcb*)*(int*)((byte*)b + 2128));
         frc((CWnd*)((byte*)b), 0);
     }
 
     public static void dny(CCommParmDlg2* b)
     {
         frc((CWnd*)((byte*)b), 1);
-        drm(*(int*)((byte*)b + 2128), 115200);
-        dri(*(int*)((byte*)b + 2128));
+        drm((CDcb*)*(int*)((byte*)b + 2128), 115200);
+        dri((CDcb*)*(int*)((byte*)b + 2128));
         frc((CWnd*)((byte*)b), 0);
     }
 

@@ -80,7 +80,7 @@ internal partial class Module1
 			{
 				// SendMessageW does not return until the window has handled the message, so RxChar
 				// only has to stay valid for this call.
-				SendMessageW(num2, num, nLenght, RxChar);
+				SendMessageW((HWND__*)num2, num, nLenght, RxChar);
 			}
 		}
 		return true;
@@ -97,7 +97,7 @@ internal partial class Module1
 			{
 				// PostMessageW returns at once, so only plain values are passed here, never a
 				// pointer to a buffer.
-				PostMessageW(num2, num, dwStatus, (int)dwDetail);
+				PostMessageW((HWND__*)num2, num, dwStatus, (int)dwDetail);
 			}
 		}
 		return true;
@@ -122,7 +122,7 @@ internal partial class Module1
 		uint num = *(uint*)((byte*)b + 84);
 		if (num != 0)
 		{
-			dyu(num);
+			dyu((CInterProcCommPortBorrow*)num);
 		}
 	}
 
@@ -132,7 +132,7 @@ internal partial class Module1
 		uint num = *(uint*)((byte*)b + 84);
 		if (num != 0)
 		{
-			dyy(num, handle, wm_port_query, wm_port_return, wm_port_reply);
+			dyy((CInterProcCommPortBorrow*)num, handle, wm_port_query, wm_port_return, wm_port_reply);
 		}
 	}
 
@@ -182,7 +182,7 @@ internal partial class Module1
 
 	internal unsafe static int FindString(CComboBox* b, int nStartAfter, char* lpszString)
 	{
-		return SendMessageW(*(int*)((byte*)b + 32), 332u, (uint)nStartAfter, lpszString);
+		return SendMessageW((HWND__*)*(int*)((byte*)b + 32), 332u, (uint)nStartAfter, lpszString);
 	}
 
 	internal unsafe static void delete(void* pointer, void* place, ak.__clr_placement_new_t tag)
@@ -272,23 +272,23 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool FlushUsbFifo(CPortUsbBase* b)
 	{
-		dwr(*(int*)((byte*)b + 184));
+		dwr((CFifo*)*(int*)((byte*)b + 184));
 		return true;
 	}
 
 	internal unsafe static int ReadUsbBlock(CPortUsbBase* b, sbyte* lpszBlock, int nMaxLength)
 	{
-		return dwx(*(int*)((byte*)b + 184), lpszBlock, nMaxLength);
+		return dwx((CFifo*)*(int*)((byte*)b + 184), lpszBlock, nMaxLength);
 	}
 
 	internal unsafe static int WriteUsbBlock(CPortUsbBase* b, sbyte* lpszBlock, int nMaxLength)
 	{
-		return dww(*(int*)((byte*)b + 184), lpszBlock, nMaxLength);
+		return dww((CFifo*)*(int*)((byte*)b + 184), lpszBlock, nMaxLength);
 	}
 
 	internal unsafe static int ReadUsbByte(CPortUsbBase* b, int* @byte)
 	{
-		short num = dwx(*(int*)((byte*)b + 184));
+		short num = dwx((CFifo*)*(int*)((byte*)b + 184));
 		int result;
 		if (num != -1)
 		{
@@ -304,7 +304,7 @@ internal partial class Module1
 
 	internal unsafe static int ReadUsbByte(CPortUsbBase* b)
 	{
-		return dwx(*(int*)((byte*)b + 184));
+		return dwx((CFifo*)*(int*)((byte*)b + 184));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -325,7 +325,7 @@ internal partial class Module1
 	{
 		// When dxb reports true, the level at 180 becomes -1 until SignalUsbEvent copies 160 into
 		// it again.
-		if (dxb(*(int*)((byte*)b + 184), *(uint*)((byte*)b + 180)))
+		if (dxb((CFifo*)*(int*)((byte*)b + 184), *(uint*)((byte*)b + 180)))
 		{
 			*(int*)((byte*)b + 180) = -1;
 		}
@@ -333,7 +333,7 @@ internal partial class Module1
 
 	internal unsafe static void ResetUsbFifo(CPortUsbBase* b)
 	{
-		dxc(*(int*)((byte*)b + 184));
+		dxc((CFifo*)*(int*)((byte*)b + 184));
 	}
 
 	internal unsafe static void delete(void* pointer, void* place, bk.__clr_placement_new_t tag)
@@ -456,7 +456,7 @@ internal partial class Module1
 				if (*(int*)((byte*)b + 24) != 0)
 				{
 					bwc((CActionEvent*)((byte*)b + 8));
-					eas(*(int*)((byte*)b + 24));
+					eas((CPort*)*(int*)((byte*)b + 24));
 				}
 				continue;
 			default:
@@ -492,12 +492,12 @@ internal partial class Module1
 
 	internal unsafe static uint ResumeWinThread(CWinThread* b)
 	{
-		return ResumeThread(*(int*)((byte*)b + 44));
+		return ResumeThread((void*)*(int*)((byte*)b + 44));
 	}
 
 	internal unsafe static uint SuspendWinThread(CWinThread* b)
 	{
-		return SuspendThread(*(int*)((byte*)b + 44));
+		return SuspendThread((void*)*(int*)((byte*)b + 44));
 	}
 
 	internal unsafe static CRuntimeClass* GetThreadRuntimeClass()
@@ -525,12 +525,12 @@ internal partial class Module1
 
 	internal unsafe static void InvalidateWindow(CWnd* b, int bErase)
 	{
-		InvalidateRect(*(int*)((byte*)b + 32), 0, bErase);
+		InvalidateRect((HWND__*)*(int*)((byte*)b + 32), null, bErase);
 	}
 
 	internal unsafe static void ScreenToClientPoint(CWnd* b, tagPOINT* lpPoint)
 	{
-		ScreenToClient(*(int*)((byte*)b + 32), lpPoint);
+		ScreenToClient((HWND__*)*(int*)((byte*)b + 32), lpPoint);
 	}
 
 	internal unsafe static int GetClassName(HWND__* hWnd, char* lpClassName, int nMaxCount)
@@ -540,12 +540,12 @@ internal partial class Module1
 
 	internal unsafe static void RelayToolTipEvent(CToolTipCtrl* b, tagMSG* lpMsg)
 	{
-		SendMessageW(*(int*)((byte*)b + 32), 1031u, 0u, lpMsg);
+		SendMessageW((HWND__*)*(int*)((byte*)b + 32), 1031u, 0u, lpMsg);
 	}
 
 	internal unsafe static CWnd* GetRelatedWindow(CWnd* b, uint nCmd)
 	{
-		return fsy(GetWindow(*(int*)((byte*)b + 32), nCmd));
+		return fsy(GetWindow((HWND__*)*(int*)((byte*)b + 32), nCmd));
 	}
 
 	internal unsafe static void ActivateToolTip(CToolTipCtrl* b, int bActivate)
@@ -715,8 +715,8 @@ internal partial class Module1
 	internal unsafe static int FinishMessage(AlnenorDeviceComm.CAsyncParser* b)
 	{
 		// ffb and ffa run before the message goes onto the received queue at 92.
-		ffb(*(int*)((byte*)b + 60), false);
-		ffa(*(int*)((byte*)b + 60));
+		ffb((AlnenorDeviceComm.CMessageDetails*)*(int*)((byte*)b + 60), false);
+		ffa((AlnenorDeviceComm.CMessageDetails*)*(int*)((byte*)b + 60));
 		evt((AlnenorDeviceComm.qw*)((byte*)b + 92), (AlnenorDeviceComm.CMessageDetails*)(*(int*)((byte*)b + 60)));
 		*(int*)((byte*)b + 60) = 0;
 		*(int*)b = 0;
@@ -754,8 +754,8 @@ internal partial class Module1
 	internal unsafe static int AddReceived(AlnenorDeviceComm.CAsyncParser* b, byte* pReceived, int AddSize)
 	{
 		int result = 0;
-		ffl(*(int*)((byte*)b + 60), (sbyte*)pReceived, AddSize);
-		int num = fua(*(int*)((byte*)b + 60));
+		ffl((AlnenorDeviceComm.CMessageDetails*)*(int*)((byte*)b + 60), (sbyte*)pReceived, AddSize);
+		int num = fua((ATL.ps*)*(int*)((byte*)b + 60));
 		int num2 = *(int*)((byte*)b + 12);
 		int num3 = *(int*)((byte*)b + 8);
 		// The field at 12 holds the last reported step, in percent of the expected length at 8.

@@ -214,7 +214,7 @@ internal partial class Module1
     }
     internal unsafe static void fak(AlnenorDeviceComm.CDeviceComm* b)
     {
-        eve(*(int*)(((byte*)b) + 284));
+        eve((AlnenorDeviceComm.CAsyncParser*)*(int*)(((byte*)b) + 284));
     }
     internal static unsafe bool faz(AlnenorDeviceComm.CDeviceComm* b)
     {
@@ -246,7 +246,7 @@ internal partial class Module1
         if (0 == *(byte*)(((byte*)b) + 269))
         {
             enn(((CPortMan*)b));
-            eve(*(int*)(((byte*)b) + 284));
+            eve((AlnenorDeviceComm.CAsyncParser*)*(int*)(((byte*)b) + 284));
             bl = fav(b, true);
             *((sbyte*)(((byte*)b) + (int)267)) = 1;
             eoo(((CPortMan*)b), *(int*)(((byte*)b) + (int)288), 30000u);
@@ -266,7 +266,7 @@ internal partial class Module1
     internal static unsafe int fbg(AlnenorDeviceComm.CDeviceComm* b)
     {
         // The value comes from evk after a successful feq transfer, and from evl otherwise.
-        return feq((AlnenorDeviceComm.CHModem*)(*(int*)(((byte*)b) + (int)312)), evn(*(int*)(((byte*)b) + (int)284)), evp(*(int*)(((byte*)b) + (int)284))) ? evk(*(int*)(((byte*)b) + (int)284)) : evl(*(int*)(((byte*)b) + (int)284));
+        return feq((AlnenorDeviceComm.CHModem*)(*(int*)(((byte*)b) + (int)312)), evn((AlnenorDeviceComm.CAsyncParser*)*(int*)(((byte*)b) + (int)284)), evp((AlnenorDeviceComm.CAsyncParser*)*(int*)(((byte*)b) + (int)284))) ? evk((AlnenorDeviceComm.CAsyncParser*)*(int*)(((byte*)b) + (int)284)) : evl((AlnenorDeviceComm.CAsyncParser*)*(int*)(((byte*)b) + (int)284));
     }
     internal static unsafe bool fbi(AlnenorDeviceComm.CDeviceComm* b, uint wParam, int lParam)
     {
@@ -275,7 +275,7 @@ internal partial class Module1
         // succeeded.
         if ((0 != *(int*)(((byte*)b) + (int)296)) && 0 != *(int*)(((byte*)b) + (int)304))
         {
-            PostMessageW(((IntPtr)(*(int*)(((byte*)b) + (int)296))), unchecked((uint)(*(int*)(((byte*)b) + (int)304))), wParam, lParam);
+            PostMessageW((HWND__*)((IntPtr)(*(int*)(((byte*)b) + (int)296))), unchecked((uint)(*(int*)(((byte*)b) + (int)304))), wParam, lParam);
             return true;
         }
         return false;
@@ -284,14 +284,14 @@ internal partial class Module1
     {
         if ((0 != *(int*)(((byte*)b) + (int)296)) && 0 != *(int*)(((byte*)b) + (int)300))
         {
-            PostMessageW(((IntPtr)(*(int*)(((byte*)b) + (int)296))), unchecked((uint)(*(int*)(((byte*)b) + (int)300))), wParam, lParam);
+            PostMessageW((HWND__*)((IntPtr)(*(int*)(((byte*)b) + (int)296))), unchecked((uint)(*(int*)(((byte*)b) + (int)300))), wParam, lParam);
             return true;
         }
         return false;
     }
     internal static unsafe AlnenorDeviceComm.CMessageDetails* fbk(AlnenorDeviceComm.CDeviceComm* b)
     {
-        return evs(*(int*)(((byte*)b) + 284) + ((int)92));
+        return evs((AlnenorDeviceComm.qw*)(*(int*)(((byte*)b) + 284) + ((int)92)));
     }
     internal static unsafe void fbn(AlnenorDeviceComm.CDeviceComm* b)
     {
@@ -664,11 +664,11 @@ internal partial class Module1
     }
     internal static unsafe void fen(AlnenorDeviceComm.CHModem* b)
     {
-        enb(*(int*)b, unchecked((byte)6));
+        enb((AlnenorDeviceComm.CDeviceComm*)*(int*)b, unchecked((byte)6));
     }
     internal static unsafe void fep(AlnenorDeviceComm.CHModem* b)
     {
-        enb(*(int*)b, unchecked((byte)67));
+        enb((AlnenorDeviceComm.CDeviceComm*)*(int*)b, unchecked((byte)67));
         *((sbyte*)(((byte*)b) + 16)) = 1;
         *((sbyte*)(((byte*)b) + 17)) = 1;
         *((int*)(((byte*)b) + 4)) = 0;
@@ -690,7 +690,7 @@ internal partial class Module1
         {
             if (num == 0)
             {
-                enb(*(int*)b, unchecked((byte)67));
+                enb((AlnenorDeviceComm.CDeviceComm*)*(int*)b, unchecked((byte)67));
                 *((sbyte*)(((byte*)b) + 16)) = 1;
                 *((sbyte*)(((byte*)b) + 17)) = 1;
                 *((int*)(((byte*)b) + 4)) = 0;
@@ -703,7 +703,7 @@ internal partial class Module1
             }
             if (num != 0)
             {
-                fbh(*(int*)b, 0);
+                fbh((AlnenorDeviceComm.CDeviceComm*)*(int*)b, 0);
             }
             ++num2;
         } while (num2 < 10);
@@ -723,7 +723,7 @@ internal partial class Module1
             }
             if (num != 0)
             {
-                fbh(*(int*)b, 0);
+                fbh((AlnenorDeviceComm.CDeviceComm*)*(int*)b, 0);
             }
         }
         while (num != 6 && num != 0);
@@ -927,7 +927,7 @@ internal partial class Module1
     }
     internal static unsafe void ffp(uint dwExceptionCode, uint dwExceptionFlags)
     {
-        RaiseException(dwExceptionCode, dwExceptionFlags, (uint)0, 0);
+        RaiseException(dwExceptionCode, dwExceptionFlags, (uint)0, null);
     }
     internal static void ffq(int hr)
     {

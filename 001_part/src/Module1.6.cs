@@ -671,7 +671,7 @@ internal partial class Module1
 		*(int*)((byte*)pThis + 8) = 0;
 		*(int*)((byte*)pThis + 4) = 0;
 		// fsk receives the value at offset 20 before that field is cleared.
-		fsk(*(int*)((byte*)pThis + 20));
+		fsk((CPlex*)*(int*)((byte*)pThis + 20));
 		*(int*)((byte*)pThis + 20) = 0;
 	}
 

@@ -9,8 +9,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe CActionEvent* bvx(CActionEvent* b)
 	{
-		*(int*)b = CreateEventW(0, 0, 0, 0);
-		*(int*)((byte*)b + 4) = CreateEventW(0, 0, 0, 0);
+		*(int*)b = (int)CreateEventW(null, 0, 0, null);
+		*(int*)((byte*)b + 4) = (int)CreateEventW(null, 0, 0, null);
 		return b;
 	}
 
@@ -19,8 +19,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void bvy(CActionEvent* b)
 	{
-		CloseHandle(*(int*)b);
-		CloseHandle(*(int*)((byte*)b + 4));
+		CloseHandle((void*)*(int*)b);
+		CloseHandle((void*)*(int*)((byte*)b + 4));
 	}
 
 	/// <summary>
@@ -144,12 +144,12 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void bxq(CWnd* b)
 	{
-		EnableWindow(*(int*)((byte*)b + 32), 1);
+		EnableWindow((HWND__*)*(int*)((byte*)b + 32), 1);
 	}
 
 	internal static unsafe void bxr(CWnd* b)
 	{
-		EnableWindow(*(int*)((byte*)b + 32), 0);
+		EnableWindow((HWND__*)*(int*)((byte*)b + 32), 0);
 	}
 
 	internal static unsafe void bxs(CObject* b, CDumpContext* dc)
@@ -184,7 +184,7 @@ internal partial class Module1
 
 	internal static unsafe CWaitCursor* bxw(CWaitCursor* b)
 	{
-		frg(*(int*)((byte*)AfxGetModuleState() + 4));
+		frg((CWinApp*)*(int*)((byte*)AfxGetModuleState() + 4));
 		return b;
 	}
 

@@ -171,7 +171,7 @@ internal partial class Module1
             uint threadManager = (uint)(*(int*)((byte*)port + 152));
             if (threadManager != 0u)
             {
-                eta(threadManager);
+                eta((CThreadMan*)threadManager);
             }
         }
     }
@@ -186,7 +186,7 @@ internal partial class Module1
             uint threadManager = (uint)(*(int*)((byte*)port + 152));
             if (threadManager != 0u)
             {
-                etb(threadManager);
+                etb((CThreadMan*)threadManager);
             }
         }
     }
