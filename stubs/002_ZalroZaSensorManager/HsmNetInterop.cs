@@ -1,4 +1,4 @@
-// Stands in for HsmNetInterop (the scanner vendor's libHsmComm SDK) together with the scan module
+// Stands in for HsmNetInterop (the scanner vendor's SDK) together with the scan module
 // it drives. No scanner is attached here: Connect answers false, nothing is ever received, so the
 // payload queries answer no and commands get no reply.
 using System;
