@@ -2,17 +2,10 @@ using System;
 using System.Runtime.InteropServices;
 using System.Text;
 using Xunit;
+using static FragmentMemory;
 
 public unsafe class AtlTests
 {
-	private static byte* Zeroed(uint size)
-	{
-		byte* p = (byte*)Module1.@new(size);
-		for (uint i = 0; i < size; i++)
-			p[i] = 0;
-		return p;
-	}
-
 	private static ATL.et* W(string s)
 	{
 		byte* str = Zeroed(4);

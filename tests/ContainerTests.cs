@@ -1,17 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Xunit;
+using static FragmentMemory;
 
 public unsafe class ContainerTests
 {
-	static byte* Zeroed(uint size)
-	{
-		byte* p = (byte*)Module1.@new(size);
-		for (uint i = 0; i < size; i++)
-			p[i] = 0;
-		return p;
-	}
-
 	static sbyte* Text(string s)
 	{
 		byte* p = Zeroed((uint)s.Length + 1);

@@ -1,16 +1,9 @@
 using System;
 using Xunit;
+using static FragmentMemory;
 
 public unsafe class LineSettingsTests
 {
-	private static byte* Zeroed(uint size)
-	{
-		byte* p = (byte*)Module1.@new(size);
-		for (uint i = 0; i < size; i++)
-			p[i] = 0;
-		return p;
-	}
-
 	[Fact]
 	public void FlowModesPresetsBaudAndBitFieldsReadBack()
 	{

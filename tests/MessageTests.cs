@@ -1,16 +1,9 @@
 using AlnenorDeviceComm;
 using Xunit;
+using static FragmentMemory;
 
 public unsafe class MessageTests
 {
-	static byte* Zeroed(uint size)
-	{
-		byte* p = (byte*)Module1.@new(size);
-		for (uint i = 0; i < size; i++)
-			p[i] = 0;
-		return p;
-	}
-
 	static byte* Bytes(params byte[] values)
 	{
 		byte* p = Zeroed((uint)values.Length + 1);

@@ -1,17 +1,10 @@
 using System;
 using System.Threading;
 using Xunit;
+using static FragmentMemory;
 
 public unsafe class PortTests
 {
-	private static byte* Zeroed(uint size)
-	{
-		byte* p = (byte*)Module1.@new(size);
-		for (uint i = 0; i < size; i++)
-			p[i] = 0;
-		return p;
-	}
-
 	private static int NewEvent(int manualReset)
 	{
 		return (int)Module1.CreateEventW(null, manualReset, 0, null);

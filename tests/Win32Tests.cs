@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Xunit;
+using static FragmentMemory;
 
 namespace Tests
 {
@@ -11,14 +12,6 @@ namespace Tests
 	public unsafe class Win32Tests
 	{
 		private const uint WaitTimeout = 0x102, WaitFailed = 0xFFFFFFFF;
-
-		private static byte* Zeroed(uint size)
-		{
-			byte* p = (byte*)Module1.@new(size);
-			for (uint i = 0; i < size; i++)
-				p[i] = 0;
-			return p;
-		}
 
 		private static char* Name(string s)
 		{
