@@ -190,6 +190,28 @@ namespace Tests
         }
 
         [Fact]
+        public async Task ActivateCapturesNothingWhenNoVideoInputHasTheCameraName()
+        {
+            var device = new CCI.Device("Thermal camera");
+            CCI.Attached.Add(device);
+            try
+            {
+                var camera = new FlirLeptonCamera();
+                await camera.Open();
+                var acquired = false;
+                camera.DataAcquired += (s, e) => acquired = true;
+                await camera.Activate();
+
+                Assert.False(acquired);
+                Assert.Empty(camera.Readings);
+            }
+            finally
+            {
+                CCI.Attached.Remove(device);
+            }
+        }
+
+        [Fact]
         public async Task OpenWithNoCameraOffersNoOption()
         {
             var camera = new FlirLeptonCamera();

@@ -75,6 +75,8 @@ public unsafe class AtlTests
 		Assert.Equal(0, Module1.fmd(&s, int.MaxValue - 1, 1));
 		Assert.Equal(int.MaxValue, s);
 		Assert.Equal(overflow, Module1.fmd(&s, int.MaxValue, 1));
+		Assert.Equal(0, Module1.fmd(&s, -5, 3));
+		Assert.Equal(-2, s);
 		Assert.Equal(0, Module1.ffn(&r, 65535u, 65537u));
 		Assert.Equal(0xFFFFFFFFu, r);
 		r = 3;

@@ -185,7 +185,10 @@ public unsafe class PortTests
 		Assert.Equal(1, Module1.MapFindFirstPort((CMapStringToPort*)map, 4u));
 		Assert.Equal(0, Module1.MapFindFirstPort((CMapStringToPort*)map, 6u));
 		Assert.Equal(-1, Module1.MapFindFirstPort((CMapStringToPort*)map, 1u));
+		// A sound vector passes the integrity check, full or empty.
+		Module1.MapFieldIntegrityCheck((CMapStringToPort*)map);
 		*(int*)(map + 12) = (int)list;
 		Assert.Equal(-1, Module1.MapFindFirstPort((CMapStringToPort*)map, 2u));
+		Module1.MapFieldIntegrityCheck((CMapStringToPort*)map);
 	}
 }

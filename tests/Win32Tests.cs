@@ -30,17 +30,17 @@ namespace Tests
 			Module1.dxf(a);
 			Module1.dxf(b);
 			char* name = Name("w32-" + Guid.NewGuid());
-			// 70000 keeps its low 16 bits: 4464 bytes. The second object's size is ignored.
-			Assert.True(Module1.dxh(a, name, 70000));
-			Assert.Equal(70000, *(int*)((byte*)a + 8));
+			// The block is the whole 65536 bytes. The second object's size is ignored.
+			Assert.True(Module1.dxh(a, name, 65536));
+			Assert.Equal(65536, *(int*)((byte*)a + 8));
 			Assert.True(Module1.dxh(b, name, 16));
 			View(a)[0] = 7;
-			View(a)[4463] = 0x5A;
-			Assert.Equal(0x5A, View(b)[4463]);
+			View(a)[65535] = 0x5A;
+			Assert.Equal(0x5A, View(b)[65535]);
 			Module1.dxg(a);
 			Assert.Equal(0, *(int*)a);
 			Assert.Equal(0, *(int*)((byte*)a + 4));
-			Assert.Equal(70000, *(int*)((byte*)a + 8));
+			Assert.Equal(65536, *(int*)((byte*)a + 8));
 			// The block lives while b holds it, and goes with b's handle.
 			Assert.Equal(7, View(b)[0]);
 			Module1.dxg(b);
@@ -51,14 +51,14 @@ namespace Tests
 		}
 
 		[Fact]
-		public void MappingOfZeroLow16BitsFailsAndReleasesNothing()
+		public void MappingOfSizeZeroFailsAndReleasesNothing()
 		{
 			CFileMapping* a = (CFileMapping*)Module1.@new(12);
 			Module1.dxf(a);
-			Assert.False(Module1.dxh(a, Name("w32-" + Guid.NewGuid()), 65536));
+			Assert.False(Module1.dxh(a, Name("w32-" + Guid.NewGuid()), 0));
 			Assert.Equal(0, *(int*)a);
 			Assert.Equal(0, *(int*)((byte*)a + 4));
-			Assert.Equal(65536, *(int*)((byte*)a + 8));
+			Assert.Equal(0, *(int*)((byte*)a + 8));
 			Module1.dxg(a);
 		}
 

@@ -797,11 +797,10 @@ internal partial class Module1
     internal static unsafe bool dxh(CFileMapping* b, char* pFileName, uint FileSize)
     {
         *(int*)((byte*)b + 8) = (int)FileSize;
-        // A handle of -1 backs the mapping with the paging file rather than a disk file. Only the
-        // low 16 bits of FileSize give its size, so 70000 maps 4464 bytes while offset 8 keeps
-        // 70000. If a mapping of that name already exists, Windows opens it and ignores the size,
-        // so processes using one name share one block.
-        void* handle = CreateFileMappingW((void*)new IntPtr(-1), null, 4U, 0U, FileSize & 65535U, pFileName);
+        // A handle of -1 backs the mapping with the paging file rather than a disk file. If a
+        // mapping of that name already exists, Windows opens it and ignores the size, so processes
+        // using one name share one block.
+        void* handle = CreateFileMappingW((void*)new IntPtr(-1), null, 4U, 0U, FileSize, pFileName);
         *(int*)b = (int)handle;
         // If the view fails to map, the handle stays stored and false is returned, so dxg must
         // still run to close it.

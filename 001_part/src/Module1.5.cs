@@ -227,7 +227,7 @@ internal partial class Module1
         if (!bl)
         {
             bl = fmy(((CCommLib*)b));
-            if (!bl)
+            if (bl)
             {
                 bl = epg(((CPortMan*)b));
             }

@@ -627,7 +627,7 @@ internal partial class Module1
 	{
 		// An overflowing sum returns 0x80070216 without writing the result, as with int.MaxValue +
 		// 1.
-		if (int.MaxValue - tLeft < tRight)
+		if ((long)tLeft + tRight != tLeft + tRight)
 		{
 			return -2147024362;
 		}
@@ -756,7 +756,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool fmz(CCommLib* pThis, [MarshalAs(UnmanagedType.U1)] bool unplug)
 	{
-		return eoj((CPortMan*)pThis, false);
+		return eoj((CPortMan*)pThis, unplug);
 	}
 
 	internal unsafe static void fnc(CCommLib* pThis)

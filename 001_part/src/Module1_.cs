@@ -591,7 +591,7 @@ internal partial class Module1
     {
         uint index = 0u;
         int* ports = (int*)((byte*)map + 8);
-        do
+        while (index < (uint)((ports[1] - ports[0]) >> 2))
         {
             if ((uint)((ports[1] - ports[0]) >> 2) <= index)
             {
@@ -599,7 +599,7 @@ internal partial class Module1
                 return;
             }
             index = index + 1u;
-        } while (index <= (uint)((ports[1] - ports[0]) >> 2));
+        }
     }
 
     /// <summary>

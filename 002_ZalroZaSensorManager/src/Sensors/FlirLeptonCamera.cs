@@ -48,10 +48,12 @@ namespace ZalroZa.SensorManager.Sensors
                 }
 
                 // The Lepton device is matched to a DirectShow video input by name, since OpenCV
-                // opens cameras by that index; with no match the index is -1.
+                // opens cameras by that index; with no match nothing is captured.
                 var index = cameras.IndexOf(devices[0].Name);
-                var m = new Mat();
-                var cap = new VideoCapture(index, VideoCaptureAPIs.ANY);
+                if (index == -1)
+                    return;
+                using var m = new Mat();
+                using var cap = new VideoCapture(index, VideoCaptureAPIs.ANY);
                 cap.Open(index, VideoCaptureAPIs.ANY);
 
                 var settingsPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZalroZa", "SensorManager");
@@ -77,8 +79,7 @@ namespace ZalroZa.SensorManager.Sensors
                     Cv2.ApplyColorMap(m, m, (ColormapTypes)Enum.Parse(typeof(ColormapTypes), settings.ThermalColorMap));
                     m.SaveImage(path);
 
-                    // Released only when opened, so a capture that failed to open is left
-                    // unreleased.
+                    // A capture that failed to open is released when it is disposed.
                     cap.Release();
                     readings.Add(new SensorDataViewModel
                     {
@@ -97,12 +98,12 @@ namespace ZalroZa.SensorManager.Sensors
         }
 
         /// <summary>
-        /// Adds the color map option only when a Lepton device is present; calling it twice adds a
-        /// second option.
+        /// Adds the color map option only when a Lepton device is present.
         /// </summary>
         public Task Open()
         {
             settings = Utilities.Settings.GetSettings();
+            options.Clear();
             var devices = CCI.GetDevices();
             if (devices.Any())
             {

@@ -147,13 +147,13 @@
         } else if (Device.IsCurrentPayloadImage()) {
           // The image is cloned and copied into a new Bitmap before saving, so the saved file does
           // not depend on the library's payload buffer.
-          var img = (System.Drawing.Image)Device.GetImagePayloadData().Clone();
+          using var img = (System.Drawing.Image)Device.GetImagePayloadData().Clone();
           string zalroZaCommon = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZalroZa", "SensorManager");
           if (!Directory.Exists(zalroZaCommon))
             Directory.CreateDirectory(zalroZaCommon);
           var file = Path.Combine(zalroZaCommon, string.Format("{0}.jpg", Guid.NewGuid()));
-          var fileout = new System.Drawing.Bitmap(img);
-          fileout.Save(file);
+          using var fileout = new System.Drawing.Bitmap(img);
+          fileout.Save(file, System.Drawing.Imaging.ImageFormat.Jpeg);
           // This second call pairs the image path with the stored text and raises DataAcquired.
           OnDataAcquired(new SensorEventArgs(null, file, null, null));
         }
@@ -212,6 +212,8 @@
       /// Activates the scanner to try and acquire a barcode or QR code.
       /// </summary>
       public Task Activate() {
+        if ((settings.AudioDestination == "Device" || settings.AudioDestination == "Both") && settings.SoundOnTrigger)
+          clicker.Play();
         Device.SendRawCommand("\x16T\r");
         return Task.CompletedTask;
       }
@@ -261,31 +263,19 @@
         // ReadIni(CommParamters) loads it. The checks run in the order serial, keyboard, HID, and
         // the first one found wins.
         if (IsSerialMode()) {
-          var regkey = Registry.CurrentUser
-            .OpenSubKey("Software", true)
-            .OpenSubKey("Honeywell", true)
-            .OpenSubKey("libHsmComm", true)
-            .OpenSubKey("CommParm", true);
-          regkey.SetValue("DisplayName", portName + "   USB Serial Device");
+          using (var regkey = Registry.CurrentUser.OpenSubKey(@"Software\Honeywell\libHsmComm\CommParm", true))
+            regkey.SetValue("DisplayName", portName + "   USB Serial Device");
           // A commMode restored after a restart overrides the detected mode.
           if (string.IsNullOrWhiteSpace(commMode))
             commMode = "Serial";
         } else if (IsKeyboardMode()) {
-          var regkey = Registry.CurrentUser
-            .OpenSubKey("Software", true)
-            .OpenSubKey("Honeywell", true)
-            .OpenSubKey("libHsmComm", true)
-            .OpenSubKey("CommParm", true);
-          regkey.SetValue("DisplayName", "MiniDB HidPos 01 - " + serialNumber);
+          using (var regkey = Registry.CurrentUser.OpenSubKey(@"Software\Honeywell\libHsmComm\CommParm", true))
+            regkey.SetValue("DisplayName", "MiniDB HidPos 01 - " + serialNumber);
           if (string.IsNullOrWhiteSpace(commMode))
             commMode = "Keyboard";
         } else if (IsHIDMode()) {
-          var regkey = Registry.CurrentUser
-            .OpenSubKey("Software", true)
-            .OpenSubKey("Honeywell", true)
-            .OpenSubKey("libHsmComm", true)
-            .OpenSubKey("CommParm", true);
-          regkey.SetValue("DisplayName", "MiniDB HidPos 00 - " + serialNumber);
+          using (var regkey = Registry.CurrentUser.OpenSubKey(@"Software\Honeywell\libHsmComm\CommParm", true))
+            regkey.SetValue("DisplayName", "MiniDB HidPos 00 - " + serialNumber);
           if (string.IsNullOrWhiteSpace(commMode))
             commMode = "HID";
         }
@@ -304,6 +294,7 @@
           IsConnected = Device.Connect();
         }
 
+        options.Clear();
         if (IsConnected) {
           // In keyboard or HID mode, the module is switched by command and the application
           // restarts itself. CommMode and IsRestart are saved first because Kill ends the process

@@ -220,6 +220,10 @@ namespace ZalroZa.SensorManager.Sensors
             if (!isScannerActivated)
             {
                 isScannerActivated = true;
+                if (settings.AudioDestination == "Device" && settings.SoundOnTrigger)
+                {
+                    clicker.Play();
+                }
                 await ExecuteQuery(command);
 
                 await Task.Delay(2000);
@@ -258,7 +262,11 @@ namespace ZalroZa.SensorManager.Sensors
                     var file = $"{Guid.NewGuid()}.jpg";
 
                     readingImage = false;
-                    ByteArrayToFile(file, imageBytesBuffer.ToArray());
+                    // A reading whose image could not be saved is published without one.
+                    if (!ByteArrayToFile(file, imageBytesBuffer.ToArray()))
+                    {
+                        file = null;
+                    }
                     imageBytesBuffer.Clear();
 
                     // Second call of OnDataAcquired for this scan: it completes the event held
@@ -275,9 +283,8 @@ namespace ZalroZa.SensorManager.Sensors
                 if (i != -1)
                 {
                     // The scanner answers with one status character before ACK/NACK/ENQ, so the
-                    // character at i - 1 is taken; if the marker is the first byte, i - 1 is -1
-                    // and Substring throws.
-                    queryResult = data.Substring(i - 1, 1);
+                    // character at i - 1 is taken; a marker that comes first has none, and gives "".
+                    queryResult = i > 0 ? data.Substring(i - 1, 1) : "";
                     isWaitingForQueryResult = false;
                     imageBytesBuffer.Clear();
                     return;
@@ -390,6 +397,10 @@ namespace ZalroZa.SensorManager.Sensors
         /// </summary>
         private string GetFullPath(string file)
         {
+            if (file == null)
+            {
+                return "";
+            }
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "ZalroZa", "SensorManager", file);
         }
 
@@ -414,7 +425,7 @@ namespace ZalroZa.SensorManager.Sensors
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Exception caught in process: {0}", ex);
+                Logger.Error(ex, "Failed to save the scanned image");
                 return false;
             }
         }
@@ -427,6 +438,7 @@ namespace ZalroZa.SensorManager.Sensors
             {
                 serial.Stop();
                 serial.Dispose();
+                serial = null;
             }
 
             IsConnected = false;

@@ -42,6 +42,7 @@ namespace ZalroZa.SensorManager.Sensors
             // Single throws if the saved frequency is not 60, 300 or 600 seconds.
             var currentFrequency = frequencyMap.Single(m => m.Value == settings.LocationFrequency).Key;
 
+            options.Clear();
             options.Add(new SensorOption { Name = "Location frequency", Values = new[] { "1 minute", "5 minutes", "10 minutes" }, ControlType = "select", CurrentValue = currentFrequency });
             options.Add(new SensorOption { Name = "Publish notifications", Values = new [] { "On", "Off" }, CurrentValue = settings.LocationNotifications.ToString() });
 
@@ -130,7 +131,7 @@ namespace ZalroZa.SensorManager.Sensors
             var settings = Settings.GetSettings();
             if (settings.LocationNotifications)
             {
-                ToastHelper.ShowToast($"{coordinates[0]},{coordinates[1]}", "", "Location");
+                ToastHelper.ShowToast(value, "", "Location");
             }
 
             // Applies a frequency changed through SetOption from the next tick onward.

@@ -21,7 +21,7 @@ namespace ZalroZa.SensorManager.Services
 
             // The base URL comes from settings on every call, so a changed server address applies
             // without restart.
-            var client = new HttpClient()
+            using var client = new HttpClient()
             {
                 BaseAddress = new Uri(settings.ServerApiBaseUrl)
             };

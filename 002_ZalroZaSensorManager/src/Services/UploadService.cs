@@ -40,7 +40,7 @@ namespace ZalroZa.SensorManager.Services
                     }
                 }
 
-                var client = new HttpClient();
+                using var client = new HttpClient();
 
                 var json = JsonConvert.SerializeObject(reading);
 

@@ -288,13 +288,12 @@ namespace ZalroZa.SensorManager.ViewModel
                 // Waits 5 seconds after startup before querying for updates.
                 await System.Threading.Tasks.Task.Delay(5 * 1000);
                 string latest = await this.updateService.GetLatestVersion();
-                string current = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                Version current = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
                 string updatestring = latest.Substring(latest.LastIndexOf("_v") + 2).Replace(".msi", "");
 
-                // An exact string comparison, so any difference, including an older server
-                // version, triggers the prompt. IsWebAddress is checked before showing the dialog,
-                // so only http/https links are offered.
-                if (current != updatestring && IsWebAddress(latest) && MessageBox.Show("A newer version of Sensor Manager (" + updatestring + ") is available. Would you like to download it?", "Sensor Manager Update Available", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                // Only a version above the running one triggers the prompt. IsWebAddress is checked
+                // before showing the dialog, so only http/https links are offered.
+                if (Version.TryParse(updatestring, out Version update) && update > current && IsWebAddress(latest) && MessageBox.Show("A newer version of Sensor Manager (" + updatestring + ") is available. Would you like to download it?", "Sensor Manager Update Available", MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                 {
                     // Opens the installer URL with the default handler for http/https.
                     Process.Start(latest);
